@@ -80,9 +80,11 @@ namespace UnityEngine {
 			foreach(Transform child in o.transform.children.ToArray()) { Destroy(child.gameObject); }
 		}
 
-		// Every object not kept goes, the scene's builder runs, and each of its behaviours wakes.
+		// The old screen and every object not kept go, the scene's builder runs, and each of its
+		// behaviours wakes.
 		static void Load(string scene) {
 			pendingLevel = null;
+			draws.Clear();
 			foreach(GameObject o in objects.Where(o => !o.kept).ToArray()) { Destroy(o); }
 			Physics2D.ignored.RemoveWhere(pair => !pair.Item1 || !pair.Item2);
 			int kept = objects.Count;

@@ -64,6 +64,10 @@ public class MatchTests : GameTest {
 
 		Run("touch 496 300", "frames 10");
 		Assert.True(Position("Player1").y > -2);
+
+		// In the editor the mouse stands in for the finger; screen x 300 is world x -4.72.
+		Run("touch up", "platform WindowsEditor", "mouse 300 100", "frames 60");
+		Assert.InRange(Position("Player1").x, -5f, -4.4f);
 	}
 
 	[Fact]
