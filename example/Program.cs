@@ -28,7 +28,12 @@ public static class Program {
 		if(words.Length == 0) { return; }
 		switch(words[0]) {
 			case "click":
-				GameObject.Find(words[1]).SendMessage("OnMouseDown");
+				GameObject target = GameObject.Find(words[1]);
+				if(target) {
+					target.SendMessage("OnMouseDown");
+				} else {
+					Console.WriteLine("no object " + words[1]);
+				}
 				break;
 			case "axis":
 				Host.axes[words[1]] = Number(words[2]);
