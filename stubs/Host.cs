@@ -91,9 +91,7 @@ namespace UnityEngine {
 			level = scene;
 			scenes[scene]();
 			foreach(GameObject o in objects.Skip(kept).ToArray()) {
-				foreach(MonoBehaviour behaviour in o.components.OfType<MonoBehaviour>().ToArray()) {
-					if(!o.destroyed) { behaviour.Call("Awake"); }
-				}
+				if(!o.destroyed) { o.SendMessage("Awake"); }
 			}
 		}
 

@@ -130,17 +130,17 @@ namespace UnityEngine {
 		public static Camera main { get { return GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>(); } }
 
 		public Vector3 ScreenToWorldPoint(Vector3 position) {
-			float halfHeight = orthographicSize;
-			float halfWidth = halfHeight * Screen.width / Screen.height;
 			Vector3 centre = transform.position;
-			return new Vector3(centre.x + (position.x / Screen.width * 2 - 1) * halfWidth, centre.y + (position.y / Screen.height * 2 - 1) * halfHeight, centre.z + position.z);
+			return new Vector3(centre.x + (position.x / Screen.width * 2 - 1) * halfWidth, centre.y + (position.y / Screen.height * 2 - 1) * orthographicSize, centre.z + position.z);
 		}
+
+		internal float halfWidth { get { return orthographicSize * Screen.width / Screen.height; } }
 	}
 
 	public static class GeometryUtility {
 		public static Plane[] CalculateFrustumPlanes(Camera camera) {
 			float halfHeight = camera.orthographicSize;
-			float halfWidth = halfHeight * Screen.width / Screen.height;
+			float halfWidth = camera.halfWidth;
 			Vector3 centre = camera.transform.position;
 			// Near and far at Unity's default clip distances, 0.3 and 1000.
 			float[] distances = { halfWidth - centre.x, halfWidth + centre.x, halfHeight - centre.y, halfHeight + centre.y, -centre.z - 0.3f, centre.z + 1000 };
