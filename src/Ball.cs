@@ -82,7 +82,7 @@ public class Ball : MonoBehaviour {
 				if(trajectoryPoint.y > 0f) { isBouncingFromBackWall = true; }
 				x = false;
 			}
-			if(trajectoryPoint.x > gameController.planes[0].distance + ballRadius) {
+			if(trajectoryPoint.x > gameController.planes[0].distance - ballRadius) {
 				if(trajectoryPoint.y > 0f) { isBouncingFromBackWall = true; }
 				x = false;
 			}
