@@ -70,24 +70,24 @@ public class Ball : MonoBehaviour {
 	private void CalculateTrajectory() {
 		calculateTrajectory = false;
 		trajectoryPoint = Vector2.zero;
-		bool x = true;
-		int y = 0;
+		bool isCalculating = true;
+		int step = 0;
 		isBouncingFromBackWall = false;
-		while(x) {
-			trajectoryPoint = GetTrajectoryPoint((Vector2)transform.position, rigidbody2D.velocity, (float)y);
-			y++;
+		while(isCalculating) {
+			trajectoryPoint = GetTrajectoryPoint(transform.position, rigidbody2D.velocity, step);
+			step++;
 			// A side exit above y 0 means the ball will rebound off a back wall, so the point
 			// found is not where it lands.
 			if(trajectoryPoint.x < -gameController.planes[0].distance + ballRadius) {
 				if(trajectoryPoint.y > 0f) { isBouncingFromBackWall = true; }
-				x = false;
+				isCalculating = false;
 			}
 			if(trajectoryPoint.x > gameController.planes[0].distance - ballRadius) {
 				if(trajectoryPoint.y > 0f) { isBouncingFromBackWall = true; }
-				x = false;
+				isCalculating = false;
 			}
-			if(trajectoryPoint.y < ballRadius + -3.55f) {
-				x = false;
+			if(trajectoryPoint.y < -3.55f + ballRadius) {
+				isCalculating = false;
 			}
 		}
 		// Skill 0 always shifts the target up to 5 units sideways; skill 1 does so on 20% of
