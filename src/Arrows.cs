@@ -85,8 +85,6 @@ public class Arrows : MonoBehaviour {
 	}
 
 	public Vector2 GetPositionX() {
-		Vector2 _position = new Vector2(horizontal, 0f);
-
-		return _position;
+		return new Vector2(horizontal, 0f);
 	}
 }

@@ -27,8 +27,8 @@ public class Ball : MonoBehaviour {
 		Physics2D.IgnoreCollision(GetComponent<CircleCollider2D>(), GameObject.Find("MiddleBorder").GetComponent<BoxCollider2D>());
 
 		gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
-		ballShadow = transform.FindChild("BallShadow").transform;
-		arrow = transform.FindChild("Arrow").transform;
+		ballShadow = transform.FindChild("BallShadow");
+		arrow = transform.FindChild("Arrow");
 		ballRadius = GetComponent<CircleCollider2D>().radius;
 		if(Random.Range(0, 2) == 0) {
 			transform.position = new Vector2(3.35f, 0.2f);
@@ -109,9 +109,7 @@ public class Ball : MonoBehaviour {
 		float t = 1f/60; //60 fps
 		Vector2 velocityVector = t * startingVelocity;
 		Vector2 gravityVector = t * t * Physics2D.gravity * rigidbody2D.gravityScale;
-		Vector2 result = startingPosition + n * velocityVector + 0.5f * (n * n + n) * gravityVector;
-
-		return result;
+		return startingPosition + n * velocityVector + 0.5f * (n * n + n) * gravityVector;
 	}
 
 	void LateUpdate() {
@@ -132,8 +130,7 @@ public class Ball : MonoBehaviour {
 
 	// FixedUpdate is called once per physics frame
 	void FixedUpdate () {
-		Vector2 velocityVector = rigidbody2D.velocity;
-		if (velocityVector.magnitude > maxSpeed)
+		if (rigidbody2D.velocity.magnitude > maxSpeed)
 			rigidbody2D.velocity = rigidbody2D.velocity.normalized * maxSpeed;
 	}
 
@@ -235,10 +232,9 @@ public class Ball : MonoBehaviour {
 	}
 
 	private void PushBallOutFromBorder () {
-		Vector2 v = rigidbody2D.velocity;
 		// A ball moving straight up or down at a wall edge gets a small nudge inward so it cannot
 		// slide along the wall forever.
-		if (v.normalized == Vector2.up || rigidbody2D.velocity.normalized == -Vector2.up) {
+		if (rigidbody2D.velocity.normalized == Vector2.up || rigidbody2D.velocity.normalized == -Vector2.up) {
 			if(transform.position.x < -gameController.planes[0].distance + ballRadius + 0.05f) {
 				rigidbody2D.AddForce(new Vector2(0.01f, 0f), ForceMode2D.Impulse);
 			}

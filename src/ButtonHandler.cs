@@ -187,8 +187,8 @@ public class ButtonHandler : MonoBehaviour {
 			// Every setting is saved to PlayerPrefs before loading "Match", which reads them from
 			// there.
 			PlayerPrefs.SetInt("PreferredPlayer", (int)menuHandler.preferredPlayer);
-			PlayerPrefs.SetInt("matchLength", (int)menuHandler.matchLength);
-			PlayerPrefs.SetInt("AISkill", (int)menuHandler.AISkill);
+			PlayerPrefs.SetInt("matchLength", menuHandler.matchLength);
+			PlayerPrefs.SetInt("AISkill", menuHandler.AISkill);
 			PlayerPrefs.SetInt("ControlMethodPlr1", (int)menuHandler.controlMethods[0]);
 			PlayerPrefs.SetInt("ControlMethodPlr2", (int)menuHandler.controlMethods[1]);
 			if(menuHandler.useButtonWithSlider[0]) {

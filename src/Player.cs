@@ -258,18 +258,16 @@ public class Player : MonoBehaviour {
 		}
 	}
 	void MoveAI(float horizontal){
-		Vector2 velocity = new Vector2 (horizontal, 0);
-		if (Mathf.Abs (velocity.x) > 0) {
-			GetComponent<Rigidbody2D> ().AddForce (new Vector2 (velocity.x * speed, 0), ForceMode2D.Impulse);
+		if (Mathf.Abs (horizontal) > 0) {
+			GetComponent<Rigidbody2D> ().AddForce (new Vector2 (horizontal * speed, 0), ForceMode2D.Impulse);
 		}
 		RestrictMaxSpeed ();
-		if(velocity.x == 0){
+		if(horizontal == 0){
 			GetComponent<Rigidbody2D> ().velocity = new Vector2 (0,GetComponent<Rigidbody2D> ().velocity.y);
 		}
 	}
 	void RestrictMaxSpeed(){
-		Vector2 playerVelocity = GetComponent<Rigidbody2D> ().velocity;
-		if (Mathf.Abs (playerVelocity.x) > maxSpeed) {
+		if (Mathf.Abs (GetComponent<Rigidbody2D> ().velocity.x) > maxSpeed) {
 			if(GetComponent<Rigidbody2D> ().velocity.x > 0){
 				GetComponent<Rigidbody2D> ().velocity = new Vector2 (maxSpeed,GetComponent<Rigidbody2D> ().velocity.y);
 			}
