@@ -21,7 +21,7 @@ public class Player : MonoBehaviour {
 	public bool useButtonWithSlider;
 
 	public float AIwaitUntilPass;
-	float jumpHeigth = 202;//jumpSpeed or something
+	float jumpForce = 202;
 	float speed = 100;
 	float maxSpeed = 7.8f;
 
@@ -84,7 +84,7 @@ public class Player : MonoBehaviour {
 				// Grounded is cleared before the impulse so one press can't stack jumps; it only
 				// returns when a collider tagged Ground is hit.
 				isGrounded = false;
-				GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpHeigth, ForceMode2D.Impulse);
+				GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpForce, ForceMode2D.Impulse);
 			}
 		}
 		Vector2 velocity;
@@ -96,7 +96,7 @@ public class Player : MonoBehaviour {
 
 			if(velocity.y > 0 && isGrounded && !useButtonWithSlider){
 				isGrounded = false;
-				GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpHeigth, ForceMode2D.Impulse);
+				GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpForce, ForceMode2D.Impulse);
 			}
 		}
 		
@@ -143,7 +143,7 @@ public class Player : MonoBehaviour {
 			if (gameController.ballTransform.position.y < 3 && isGrounded && IsBallOwnPlayerSide()){
 				if(gameController.ballTransform.GetComponent<Rigidbody2D>().velocity.y < -1 && !gameController.ballScript.isRespawning){
 					isGrounded = false;
-					GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpHeigth, ForceMode2D.Impulse);
+					GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpForce, ForceMode2D.Impulse);
 				}
 			}
 			
@@ -254,7 +254,7 @@ public class Player : MonoBehaviour {
 		}
 		if (Time.time > AIwaitUntilPass && isGrounded) {
 			isGrounded = false;
-			GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpHeigth, ForceMode2D.Impulse);
+			GetComponent<Rigidbody2D> ().AddForce (Vector2.up * jumpForce, ForceMode2D.Impulse);
 		}
 	}
 	void MoveAI(float horizontal){
